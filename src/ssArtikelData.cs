@@ -12,6 +12,7 @@ namespace Teldevia.BusPro.SyncData
     /// Article record exchanged with the shop. CalculateChecksum stores a hash over most fields in
     /// Checksumme, so a changed article can be found by comparing stored and new checksums.
     /// </summary>
+    [Serializable]
     public class ssArtikelData: ISerializable
     {
         #region private or protected members

@@ -10,6 +10,7 @@ namespace Teldevia.BusPro.SyncData
     /// Customer record exchanged with the shop. CalculateChecksum hashes the contact and login
     /// fields to detect changes.
     /// </summary>
+    [Serializable]
     public class ssDebitorData: ISerializable
     {
         #region private or protected members

@@ -10,6 +10,7 @@ namespace Teldevia.BusPro.SyncData
   /// Customer-account record that round-trips through ISerializable and carries a Base64 SHA-1
   /// checksum over its fields, so a receiver can spot changed records by comparing checksums.
   /// </summary>
+  [Serializable]
   public class ssDebitorData2 : ISerializable
   {
     private int m_iDebitorId;

@@ -1,3 +1,4 @@
+using System;
 using System.Text;
 using System.Xml.Schema;
 using System.Data;
@@ -9,6 +10,7 @@ namespace Teldevia.BusPro.SyncData
     /// <summary>
     /// Shop settings. Unlike the other records, this one has no checksum.
     /// </summary>
+    [Serializable]
     public class ssShopInformation: ISerializable
     {
         #region private or protected members

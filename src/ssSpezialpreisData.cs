@@ -11,6 +11,7 @@ namespace Teldevia.BusPro.SyncData
     /// quantity tiers. Each tier has a quantity, a price and a percent flag, and the tiers are kept
     /// in three parallel arrays.
     /// </summary>
+    [Serializable]
     public class ssSpezialpreisData: ISerializable
     {
         #region private or protected members
