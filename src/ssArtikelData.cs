@@ -310,8 +310,8 @@ namespace Teldevia.BusPro.SyncData
             // the same string and the same hash.
             StringBuilder stringBuilder = new StringBuilder();
 
-            // A fixed culture keeps the date text the same on every machine, whatever the thread
-            // culture is.
+            // A fixed culture keeps the date and decimal text the same on every machine, whatever
+            // the thread culture is.
             CultureInfo culture = new CultureInfo( "de-ch" );
 
             // Integers are zero-padded to ten digits, so 42 becomes "0000000042". A negative value
@@ -334,22 +334,22 @@ namespace Teldevia.BusPro.SyncData
             stringBuilder.Append( VstCode.ToString( "0000000000" ) );
             stringBuilder.Append( MwstCode.ToString( "0000000000" ) );
             // The value is rounded to four decimals and padded to twenty integer digits, so 12.5
-            // becomes "00000000000000000012.5000". No culture is passed here, so the decimal
-            // separator comes from the current thread culture.
-            stringBuilder.Append( PreisEk.ToString( "00000000000000000000.0000" ) );
-            stringBuilder.Append( PreisVk.ToString( "00000000000000000000.0000" ) );
+            // becomes "00000000000000000012.5000". The fixed culture keeps the decimal separator
+            // the same on every machine.
+            stringBuilder.Append( PreisEk.ToString( "00000000000000000000.0000", culture ) );
+            stringBuilder.Append( PreisVk.ToString( "00000000000000000000.0000", culture ) );
             stringBuilder.Append( Preiseinheit.ToString( "0000000000" ) );
             stringBuilder.Append( Lieferantennummer );
             stringBuilder.Append( Bestellnummer );
-            stringBuilder.Append( Bewertungspreis.ToString( "00000000000000000000.0000" ) );
+            stringBuilder.Append( Bewertungspreis.ToString( "00000000000000000000.0000", culture ) );
             stringBuilder.Append( Bestellmenge.ToString( "0000000000" ) );
             stringBuilder.Append( Mindestbestand.ToString( "0000000000" ) );
             stringBuilder.Append( Beschreibung );
-            stringBuilder.Append( LagerBestellt.ToString( "00000000000000000000.0000" ) );
-            stringBuilder.Append( LagerAnLager.ToString( "00000000000000000000.0000" ) );
-            stringBuilder.Append( LagerReserviert.ToString( "00000000000000000000.0000" ) );
-            stringBuilder.Append( LagerStorniert.ToString( "00000000000000000000.0000" ) );
-            stringBuilder.Append( LagerVerkauft.ToString( "00000000000000000000.0000" ) );
+            stringBuilder.Append( LagerBestellt.ToString( "00000000000000000000.0000", culture ) );
+            stringBuilder.Append( LagerAnLager.ToString( "00000000000000000000.0000", culture ) );
+            stringBuilder.Append( LagerReserviert.ToString( "00000000000000000000.0000", culture ) );
+            stringBuilder.Append( LagerStorniert.ToString( "00000000000000000000.0000", culture ) );
+            stringBuilder.Append( LagerVerkauft.ToString( "00000000000000000000.0000", culture ) );
             // ArtikelId and the old Checksumme are not part of the string, so neither of them
             // affects the result.
             stringBuilder.Append( WeitereFelder );
@@ -359,6 +359,7 @@ namespace Teldevia.BusPro.SyncData
             m_sChecksumme = Convert.ToBase64String( myHashAlgorithm.ComputeHash( System.Text.Encoding.UTF8.GetBytes( stringBuilder.ToString() ) ) );
 
             stringBuilder = null;
+            myHashAlgorithm.Dispose();
             myHashAlgorithm = null;
         }
 

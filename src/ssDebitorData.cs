@@ -265,6 +265,7 @@ namespace Teldevia.BusPro.SyncData
             m_sChecksumme = Convert.ToBase64String( myHashAlgorithm.ComputeHash( System.Text.Encoding.UTF8.GetBytes( stringBuilder.ToString() ) ) );
 
             stringBuilder = null;
+            myHashAlgorithm.Dispose();
             myHashAlgorithm = null;
         }
 

@@ -282,8 +282,9 @@ namespace Teldevia.BusPro.SyncData
       SHA1 sha = new SHA1CryptoServiceProvider();
       //Checksumme als Base64 string ablegen
       this.m_sChecksumme = System.Convert.ToBase64String(sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(str.ToString())));
-      // Clearing the locals only drops the references; the SHA1 instance is not disposed here.
+      // The SHA1 instance is disposed, then the locals are cleared.
       str = null;
+      sha.Dispose();
       sha = null;
       
     }

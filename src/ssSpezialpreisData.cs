@@ -265,9 +265,9 @@ namespace Teldevia.BusPro.SyncData
             for( int i=1; i<=9; i++ )
             {
                 stringBuilder.Append( GetMenge( i ).ToString( "0000000000" ) );
-                // No culture is passed, so the decimal separator follows the thread culture. For
-                // example, 3.5 becomes "00000000000000000003.5000" where the separator is a point.
-                stringBuilder.Append( GetPreis( i ).ToString( "00000000000000000000.0000" ) );
+                // The fixed culture keeps the decimal separator the same on every machine, so 3.5
+                // becomes "00000000000000000003.5000".
+                stringBuilder.Append( GetPreis( i ).ToString( "00000000000000000000.0000", culture ) );
                 // A bool converts to "True" or "False".
                 stringBuilder.Append( GetProzent( i ).ToString() );
             }
@@ -276,6 +276,7 @@ namespace Teldevia.BusPro.SyncData
             m_sChecksumme = Convert.ToBase64String( myHashAlgorithm.ComputeHash( System.Text.Encoding.UTF8.GetBytes( stringBuilder.ToString() ) ) );
 
             stringBuilder = null;
+            myHashAlgorithm.Dispose();
             myHashAlgorithm = null;
         }
 

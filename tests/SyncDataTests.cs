@@ -72,6 +72,8 @@ public class SyncDataTests
             a.LagerVerkauft = 5;
             a.CalculateChecksum();
             Assert.NotEqual( "guz543vCmStxBbSXhbL0/4DnbDE=", a.Checksumme );
+            CultureInfo.CurrentCulture = new CultureInfo( "de-DE" );
+            Assert.Equal( "guz543vCmStxBbSXhbL0/4DnbDE=", FilledArticle().Checksumme );
         }
         finally
         {
@@ -193,14 +195,26 @@ public class SyncDataTests
     [Fact]
     public void SpezialpreisChecksumFollowsTiersButNotId()
     {
-        ssSpezialpreisData s = FilledSpezialpreis();
-        string first = s.Checksumme;
-        s.SpezialpreisId = 99;
-        s.CalculateChecksum();
-        Assert.Equal( first, s.Checksumme );
-        s.SetProzent( 9, true );
-        s.CalculateChecksum();
-        Assert.NotEqual( first, s.Checksumme );
+        CultureInfo before = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        try
+        {
+            ssSpezialpreisData s = FilledSpezialpreis();
+            string first = s.Checksumme;
+            s.SpezialpreisId = 99;
+            s.CalculateChecksum();
+            Assert.Equal( first, s.Checksumme );
+            CultureInfo.CurrentCulture = new CultureInfo( "de-DE" );
+            s.CalculateChecksum();
+            Assert.Equal( first, s.Checksumme );
+            s.SetProzent( 9, true );
+            s.CalculateChecksum();
+            Assert.NotEqual( first, s.Checksumme );
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = before;
+        }
     }
 
     // job 10
