@@ -56,7 +56,6 @@ public class SyncDataTests
         return s;
     }
 
-    // job 1
     [Fact]
     public void ArticleChecksumIsPinnedAndFollowsHashedFieldsOnly()
     {
@@ -81,7 +80,6 @@ public class SyncDataTests
         }
     }
 
-    // job 2
     [Fact]
     public void ArticleComesBackThroughSerializer()
     {
@@ -95,7 +93,6 @@ public class SyncDataTests
         Assert.Equal( sent.Checksumme, back.Checksumme );
     }
 
-    // job 3
     [Fact]
     public void DebitorChecksumFollowsHashedFieldsOnly()
     {
@@ -112,7 +109,6 @@ public class SyncDataTests
         Assert.NotEqual( first, d.Checksumme );
     }
 
-    // job 4
     [Fact]
     public void DebitorComesBackThroughSerializer()
     {
@@ -129,7 +125,6 @@ public class SyncDataTests
         Assert.Equal( sent.Checksumme, back.Checksumme );
     }
 
-    // job 5
     [Fact]
     public void Debitor2ChecksumIncludesWeitereFelderButNotId()
     {
@@ -143,7 +138,6 @@ public class SyncDataTests
         Assert.NotEqual( first, d.Checksumme );
     }
 
-    // job 6
     [Fact]
     public void Debitor2ComesBackThroughSerializer()
     {
@@ -156,7 +150,6 @@ public class SyncDataTests
         Assert.Equal( sent.Checksumme, back.Checksumme );
     }
 
-    // job 7
     [Fact]
     public void ShopInformationComesBackThroughSerializer()
     {
@@ -173,7 +166,6 @@ public class SyncDataTests
         Assert.Equal( 480, back.BildHoehe3 );
     }
 
-    // job 8
     [Fact]
     public void TiersOneToNineMapToIndexZeroToEight()
     {
@@ -191,7 +183,6 @@ public class SyncDataTests
         }
     }
 
-    // job 9
     [Fact]
     public void SpezialpreisChecksumFollowsTiersButNotId()
     {
@@ -217,7 +208,6 @@ public class SyncDataTests
         }
     }
 
-    // job 10
     [Fact]
     public void SpezialpreisComesBackWithNineTiers()
     {
